@@ -1,0 +1,23 @@
+using System.Web;
+using System.Web.UI;
+using WebActivator;
+using MVCControlsToolkit.ActionFilters;
+using System.Web.Mvc;
+using System.Web.Mvc.Html;
+using System.Web.Routing;
+
+namespace MvcApplication1.App_Start
+{
+    public static class MySuperPackage
+    {
+        /// <summary>
+        /// Registers the toolkit with the "Standard" setting and adds its script placement filter
+        /// to every action.
+        /// </summary>
+        public static void PreStart()
+        {
+            MVCControlsToolkit.Core.Extensions.Register(null, "Standard");
+            System.Web.Mvc.GlobalFilters.Filters.Add(new PlaceJavascriptAttribute());
+        }
+    }
+}

@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Web.Mvc;
+using MvcApplication1.Models;
+using System.Web.Routing;
+
+
+namespace MvcApplication1.Controllers
+{
+    public class PersonController : Controller
+    {
+        public ActionResult Index()
+        {
+            // The list lives per session, so each user edits a separate copy; it is rebuilt only
+            // when the session holds no list.
+            List<Person> lp = Session["persons"] as List<Person>;
+            if (lp == null)
+            {
+                // This stores the shared static list itself, so edits made in one session show up
+                // in every session seeded from it.
+                Session["persons"] = lp = Person.InitialPersons;
+                // The next code starts at the count of initial people, so with five seeded people
+                // the first new person gets 5.
+                Session["PersonNextCode"] = lp.Count;
+            }
+            return View(new PersonViewModel() { AllPersons = lp });
+        }
+
+        [HttpPost]
+        public ActionResult Index(PersonViewModel vm)
+        {
+            if (ModelState.IsValid)
+            {
+                // Clearing valid state makes the view render the values in vm, including newly
+                // assigned codes, instead of the posted form values.
+                ModelState.Clear();
+            }
+            if (vm == null)
+            {
+                vm = new PersonViewModel();
+            }
+            if (vm.AllPersons == null)
+            {
+                // A post with no list resets to the seeded data and restarts numbering from its
+                // count.
+                Session["persons"] = vm.AllPersons = Person.InitialPersons;
+                Session["PersonNextCode"] = vm.AllPersons.Count;
+            }
+            else
+            {
+                // This assumes the GET action already set the counter; if the session expired, the
+                // cast fails on a null value.
+                int code = (int) Session["PersonNextCode"];
+                foreach (var p in vm.AllPersons)
+                {
+                    // Only people without a code are numbered, in list order; two new people with
+                    // the counter at 5 get 5 and 6.
+                    if (!p.Code.HasValue)
+                    {
+                        p.Code = code;
+                        code++;
+                    }
+                }
+                Session["PersonNextCode"] = code;
+            }
+
+            return View(vm);
+        }
+
+        //
+        // GET: /Person/Details/5
+
+        public ActionResult Details(int id)
+        {
+
+            return View();
+        }
+
+        //
+        // GET: /Person/Create
+
+        public ActionResult Create()
+        {
+            return View();
+        } 
+
+        //
+        // POST: /Person/Create
+
+        [HttpPost]
+        public ActionResult Create(FormCollection collection)
+        {
+            try
+            {
+                return RedirectToAction("Index");
+            }
+            catch
+            {
+                return View();
+            }
+        }
+        
+        //
+        // GET: /Person/Edit/5
+ 
+        public ActionResult Edit(int id)
+        {
+            return View();
+        }
+
+        //
+        // POST: /Person/Edit/5
+
+        [HttpPost]
+        public ActionResult Edit(int id, FormCollection collection)
+        {
+            try
+            {
+                return RedirectToAction("Index");
+            }
+            catch
+            {
+                return View();
+            }
+        }
+
+        //
+        // GET: /Person/Delete/5
+ 
+        public ActionResult Delete(int id)
+        {
+            return View();
+        }
+
+        //
+        // POST: /Person/Delete/5
+
+        [HttpPost]
+        public ActionResult Delete(int id, FormCollection collection)
+        {
+            try
+            {
+                return RedirectToAction("Index");
+            }
+            catch
+            {
+                return View();
+            }
+        }
+    }
+}
