@@ -6,6 +6,8 @@ using System.Web.Mvc;
 using System.Web.Mvc.Html;
 using System.Web.Routing;
 
+[assembly: WebActivator.PreApplicationStartMethod(typeof(MvcApplication1.App_Start.MySuperPackage), "PreStart")]
+
 namespace MvcApplication1.App_Start
 {
     public static class MySuperPackage

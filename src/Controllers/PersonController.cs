@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web.Mvc;
 using MvcApplication1.Models;
 using System.Web.Routing;
@@ -11,19 +12,23 @@ namespace MvcApplication1.Controllers
     {
         public ActionResult Index()
         {
+            return View(new PersonViewModel() { AllPersons = Persons() });
+        }
+
+        List<Person> Persons()
+        {
             // The list lives per session, so each user edits a separate copy; it is rebuilt only
             // when the session holds no list.
             List<Person> lp = Session["persons"] as List<Person>;
             if (lp == null)
             {
-                // This stores the shared static list itself, so edits made in one session show up
-                // in every session seeded from it.
-                Session["persons"] = lp = Person.InitialPersons;
-                // The next code starts at the count of initial people, so with five seeded people
-                // the first new person gets 5.
-                Session["PersonNextCode"] = lp.Count;
+                // Each session gets its own copy of the seeded list.
+                Session["persons"] = lp = new List<Person>(Person.InitialPersons);
+                // The next code starts after the highest seeded code, so with the five seeded
+                // people the first new person gets 6.
+                Session["PersonNextCode"] = lp.Max(p => p.Code) + 1;
             }
-            return View(new PersonViewModel() { AllPersons = lp });
+            return lp;
         }
 
         [HttpPost]
@@ -41,10 +46,10 @@ namespace MvcApplication1.Controllers
             }
             if (vm.AllPersons == null)
             {
-                // A post with no list resets to the seeded data and restarts numbering from its
-                // count.
-                Session["persons"] = vm.AllPersons = Person.InitialPersons;
-                Session["PersonNextCode"] = vm.AllPersons.Count;
+                // A post with no list resets to a copy of the seeded data and restarts numbering
+                // after its highest code.
+                Session["persons"] = vm.AllPersons = new List<Person>(Person.InitialPersons);
+                Session["PersonNextCode"] = vm.AllPersons.Max(p => p.Code) + 1;
             }
             else
             {
@@ -54,7 +59,7 @@ namespace MvcApplication1.Controllers
                 foreach (var p in vm.AllPersons)
                 {
                     // Only people without a code are numbered, in list order; two new people with
-                    // the counter at 5 get 5 and 6.
+                    // the counter at 6 get 6 and 7.
                     if (!p.Code.HasValue)
                     {
                         p.Code = code;
@@ -62,6 +67,7 @@ namespace MvcApplication1.Controllers
                     }
                 }
                 Session["PersonNextCode"] = code;
+                Session["persons"] = vm.AllPersons;
             }
 
             return View(vm);
