@@ -78,8 +78,13 @@ namespace MvcApplication1.Controllers
 
         public ActionResult Details(int id)
         {
+            return Show(id);
+        }
 
-            return View();
+        ActionResult Show(int id)
+        {
+            Person p = Persons().Find(x => x.Code == id);
+            return p == null ? (ActionResult) HttpNotFound() : View(p);
         }
 
         //
@@ -98,6 +103,12 @@ namespace MvcApplication1.Controllers
         {
             try
             {
+                List<Person> lp = Persons();
+                Person p = collection["Kind"] == "Customer" ? (Person) new Customer() : new Employed();
+                UpdateModel(p, collection);
+                p.Code = (int) Session["PersonNextCode"];
+                Session["PersonNextCode"] = p.Code + 1;
+                lp.Add(p);
                 return RedirectToAction("Index");
             }
             catch
@@ -111,7 +122,7 @@ namespace MvcApplication1.Controllers
  
         public ActionResult Edit(int id)
         {
-            return View();
+            return Show(id);
         }
 
         //
@@ -120,13 +131,22 @@ namespace MvcApplication1.Controllers
         [HttpPost]
         public ActionResult Edit(int id, FormCollection collection)
         {
+            // The form binds into a new object, so a seeded person is never changed in place.
+            List<Person> lp = Persons();
+            int i = lp.FindIndex(x => x.Code == id);
+            if (i < 0)
+                return HttpNotFound();
+            Person p = (Person) Activator.CreateInstance(lp[i].GetType());
             try
             {
+                UpdateModel(p, collection);
+                p.Code = id;
+                lp[i] = p;
                 return RedirectToAction("Index");
             }
             catch
             {
-                return View();
+                return View(p);
             }
         }
 
@@ -135,7 +155,7 @@ namespace MvcApplication1.Controllers
  
         public ActionResult Delete(int id)
         {
-            return View();
+            return Show(id);
         }
 
         //
@@ -146,6 +166,8 @@ namespace MvcApplication1.Controllers
         {
             try
             {
+                if (Persons().RemoveAll(x => x.Code == id) == 0)
+                    return HttpNotFound();
                 return RedirectToAction("Index");
             }
             catch
