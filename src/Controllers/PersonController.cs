@@ -22,12 +22,19 @@ namespace MvcApplication1.Controllers
             List<Person> lp = Session["persons"] as List<Person>;
             if (lp == null)
             {
-                // Each session gets its own copy of the seeded list.
-                Session["persons"] = lp = new List<Person>(Person.InitialPersons);
-                // The next code starts after the highest seeded code, so with the five seeded
-                // people the first new person gets 6.
-                Session["PersonNextCode"] = lp.Max(p => p.Code) + 1;
+                lp = Seed();
             }
+            return lp;
+        }
+
+        List<Person> Seed()
+        {
+            // Each session gets its own copy of the seeded list.
+            List<Person> lp = new List<Person>(Person.InitialPersons);
+            Session["persons"] = lp;
+            // The next code starts after the highest seeded code, so with the five seeded
+            // people the first new person gets 6.
+            Session["PersonNextCode"] = lp.Max(p => p.Code) + 1;
             return lp;
         }
 
@@ -48,8 +55,7 @@ namespace MvcApplication1.Controllers
             {
                 // A post with no list resets to a copy of the seeded data and restarts numbering
                 // after its highest code.
-                Session["persons"] = vm.AllPersons = new List<Person>(Person.InitialPersons);
-                Session["PersonNextCode"] = vm.AllPersons.Max(p => p.Code) + 1;
+                vm.AllPersons = Seed();
             }
             else
             {
