@@ -42,7 +42,7 @@ public class SiteTests
         var form = Inputs(Get(""));
         foreach (var f in Form("AllPersons[5].Name=Ada&AllPersons[5].SurName=L&AllPersons[5].Department=Sales&AllPersons[6].Name=Bo&AllPersons[6].SurName=K&AllPersons[6].ContactId=9"))
             form.Add(f.Key, f.Value);
-        foreach (var page in new[] { Inputs(Post("", form)), Inputs(Get("")) })
+        foreach (var page in new[] { Inputs(Post("", form)), Inputs(Get("")), Inputs(new SiteTests().Post("", form)) })
         {
             Assert.Equal("Sales Ada L 6", Row(page, 5));
             Assert.Equal("9 Bo K 7", Row(page, 6));

@@ -59,9 +59,9 @@ namespace MvcApplication1.Controllers
             }
             else
             {
-                // This assumes the GET action already set the counter; if the session expired, the
-                // cast fails on a null value.
-                int code = (int) Session["PersonNextCode"];
+                // Without a counter in the session (expired, or no GET yet), numbering continues
+                // after the highest posted code.
+                int code = (int?) Session["PersonNextCode"] ?? vm.AllPersons.Max(p => p.Code ?? 0) + 1;
                 foreach (var p in vm.AllPersons)
                 {
                     // Only people without a code are numbered, in list order; two new people with
