@@ -6,11 +6,11 @@ using System.Web.Mvc;
 using System.Web.Mvc.Html;
 using System.Web.Routing;
 
-[assembly: WebActivator.PreApplicationStartMethod(typeof(MvcApplication1.App_Start.MySuperPackage), "PreStart")]
+[assembly: WebActivator.PreApplicationStartMethod(typeof(MvcApplication1.App_Start.ControlsToolkitStart), "PreStart")]
 
 namespace MvcApplication1.App_Start
 {
-    public static class MySuperPackage
+    public static class ControlsToolkitStart
     {
         /// <summary>
         /// Registers the toolkit with the "Standard" setting and adds its script placement filter
